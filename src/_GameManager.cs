@@ -199,7 +199,7 @@ public class _GameManager : MonoBehaviour
         Instance.googleanalytic.LogScreen("GameOverScene");
         _SoundManager.Instance.BG_Source.Stop();
         _ScoreManager.Instance.CoinsShow();
-        player.GetComponent<PlayerMovement>().GameOver();
+        player.GetComponent<_PlayerMovement>().GameOver();
         TutorialManager.Instance.GameOver();
         _ScoreManager.Instance.GameOver();
         _Player_PickUps.pickUps.StopMegnet();

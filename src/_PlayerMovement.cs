@@ -101,6 +101,15 @@ public class _PlayerMovement : MonoBehaviour
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
     }
 
+    /// <summary>
+    /// Stops the player where it is and restores the round defaults.
+    /// </summary>
+    public void GameOver()
+    {
+        moveDirection = Vector3.zero;
+        Reset();
+    }
+
     public void SpeedUp()
     {
         forwardSpeed = maxSpeedWithBooster;

@@ -287,8 +287,8 @@ public class _ScoreManager : MonoBehaviour {
     {
         _Coins = 0;
         _DistanceCovered = 0;
-		// Restarts the tick without cancelling first. If GameOver was skipped, two ticks would run
-		// together and distance would rise at double speed.
+		// Cancels the tick that Start or an earlier round left running, so only one tick runs.
+		CancelInvoke("Score_Update");
 		InvokeRepeating("Score_Update", 0f, 0.15f);
         showMaxScorePopUp = true;
         CoinsTextHud.text = _Coins.ToString();
