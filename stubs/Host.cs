@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>Activates a scene built under an inactive root: Awake and OnEnable for all.</summary>
         public static void Load(GameObject root) { root.SetActive(true); }
 
-        /// <summary>One frame: Start where due, Update, then due Invokes, coroutines and tweens.</summary>
+        /// <summary>One frame: Start where due (also for scripts that a Start activates), Update, then due Invokes, coroutines and tweens.</summary>
         public static void Step()
         {
             frame++;
@@ -41,8 +41,10 @@ namespace UnityEngine
             clock += Time.deltaTime;
             Time.time = (float)clock;
             Input.NextFrame();
-            foreach (var mb in Live())
-                if (!mb.started && mb.enabled && Alive(mb)) { mb.started = true; Send(mb, "Start"); }
+            MonoBehaviour[] unstarted;
+            while ((unstarted = Live().Where(mb => !mb.started && mb.enabled).ToArray()).Length > 0)
+                foreach (var mb in unstarted)
+                    if (!mb.started && Alive(mb)) { mb.started = true; Send(mb, "Start"); }
             foreach (var mb in Live())
                 if (mb.started && mb.enabled && Alive(mb)) Send(mb, "Update");
             foreach (var p in invokes.OrderBy(p => p.due).ToArray())
