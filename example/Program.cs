@@ -56,7 +56,7 @@ public static class Commands
         var argObject = arg == null ? null : Find(arg);
         foreach (var button in new[] { go, argObject }.Where(g => g != null).Select(g => g.GetComponent<Button>()))
             if (button != null && !button.interactable) { Console.WriteLine(button.name + " is not interactable"); return; }
-        var targets = go.GetComponents<object>().Where(c => c is MonoBehaviour).Append(go);
+        var targets = go.GetComponents<MonoBehaviour>().Cast<object>().Append(go);
         var call = targets.Select(t => (t, m: t.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1))))
             .FirstOrDefault(x => x.m != null && (x.t is MonoBehaviour || method == "SetActive"));
         if (call.m == null) { Console.WriteLine("unknown method: " + method + " on " + objectName); return; }

@@ -48,7 +48,7 @@ public class ObjectiveManager : MonoBehaviour
     public void Reset()
     {
         isObjectiveClear = false;
-        objectiveText.text = objectives[current].type + " " + objectives[current].target;
+        ShowObjective();
     }
 
     /// <summary>
@@ -72,7 +72,12 @@ public class ObjectiveManager : MonoBehaviour
         {
             current = (current + 1) % objectives.Length;
             PlayerPrefs.SetInt(OBJECTIVE_INDEX_PREFS, current);
-            objectiveText.text = objectives[current].type + " " + objectives[current].target;
+            ShowObjective();
         }
+    }
+
+    void ShowObjective()
+    {
+        objectiveText.text = objectives[current].type + " " + objectives[current].target;
     }
 }
