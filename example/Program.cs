@@ -37,6 +37,7 @@ public static class Commands
             case "zone" when w.Length == 2: Touch(w[1], true); break;
             case "wait" when hasNumber: Host.Step(number); break;
             case "show" when w.Length == 1: Show(); break;
+            case "look" when w.Length == 2: Look(w[1]); break;
             case "gizmos" when w.Length == 1: Host.DrawGizmos(); break;
             case "quit" when w.Length == 1: Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + line.Trim()); break;
@@ -87,6 +88,22 @@ public static class Commands
         var player = Find("Player");
         if (player == null || !Host.Touch(player, thing))
             Console.WriteLine("no contact: the player is not active");
+    }
+
+    /// <summary>One line for an object: where it is, whether it is shown, and its text, image, animator flags and sound.</summary>
+    static void Look(string name)
+    {
+        var go = Find(name);
+        if (go == null) { Console.WriteLine("unknown object: " + name); return; }
+        string line = go.name + " " + go.transform.position + (go.activeInHierarchy ? " shown" : " hidden");
+        if (go.GetComponent<Text>() is Text text) line += " text " + text.text;
+        if (go.GetComponent<Image>() is Image image)
+            line += " sprite " + (image.sprite == null ? "none" : image.sprite.name) + " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+        if (go.GetComponent<Animator>() is Animator animator)
+            line += " Jump " + animator.GetBool("Jump").ToString().ToLower() + " Slide " + animator.GetBool("Slide").ToString().ToLower();
+        if (go.GetComponent<AudioSource>() is AudioSource source)
+            line += " clip " + (source.clip == null ? "none" : source.clip.name) + (source.mute ? " muted" : " unmuted");
+        Console.WriteLine(line);
     }
 
     static void Show()

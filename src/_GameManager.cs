@@ -277,7 +277,7 @@ public class _GameManager : MonoBehaviour
         {
             powerUp[x].SetActive(false);
         }
-        _ScoreManager.Instance.GameOver();
+        if (!isPlayerDead) _ScoreManager.Instance.GameOver();
         PathManager.get.GameOver();
         ColliderReset(false);
         player.SetActive(false);

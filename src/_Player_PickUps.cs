@@ -347,19 +347,17 @@ public class _Player_PickUps : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears only the magnet flag and the booster visual. boostUp, shieldActive and doubleCoins
-    /// stay as they are. StopCoroutine with a new iterator instance does not stop the timers that
-    /// are already running.
+    /// Ends every power-up: the four flags are cleared, the magnet and booster visuals hidden and
+    /// the running timers stopped, so that an old timer cannot cut a new power-up short.
     /// </summary>
     public void StopMegnet()
     {
         Magnetpick = false;
+        shieldActive = boostUp = doubleCoins = false;
+        magnetGameObject.SetActive(false);
         _BoosterPrefab.SetActive(false);
         fillBarImage.fillAmount = 0f;
-        StopCoroutine(ResetMagnetTime());
-        StopCoroutine(ResetShieldTime());
-        StopCoroutine(ResetBoosterTime());
-        StopCoroutine(ResetDoubleCoinsTIme());
+        StopAllCoroutines();
     }
 
     void PowerUpTextClose()

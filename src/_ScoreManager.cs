@@ -270,8 +270,8 @@ public class _ScoreManager : MonoBehaviour {
         Coins_Text_GO.text = _Coins.ToString();
         BestScoreText.gameObject.SetActive(false);
 
-        // The lifetime values are added here and then written out by SetStats. GameOver must run
-        // only once per run or the totals are counted twice.
+        // The lifetime values are added here and then written out by SetStats. _GameManager runs
+        // this once per run: at the death, or at a return to the menu while the player lives.
         LifeTimeCoins += _Coins;
         LifeTimeDistance += _DistanceCovered;
 

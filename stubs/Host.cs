@@ -122,9 +122,11 @@ namespace UnityEngine
 
         internal static void StopAll(MonoBehaviour mb)
         {
-            routines.RemoveAll(r => ReferenceEquals(r.owner, mb));
+            StopRoutines(mb);
             invokes.RemoveAll(p => ReferenceEquals(p.owner, mb));
         }
+
+        internal static void StopRoutines(MonoBehaviour mb) { routines.RemoveAll(r => ReferenceEquals(r.owner, mb)); }
 
         /// <summary>Awake once, then OnEnable when enabled; or OnDisable, and its coroutines stop.</summary>
         internal static void Activate(GameObject go, bool on)
@@ -136,7 +138,7 @@ namespace UnityEngine
                 else if (!on)
                 {
                     if (mb.awoken && mb.enabled) Send(mb, "OnDisable");
-                    routines.RemoveAll(r => ReferenceEquals(r.owner, mb));
+                    StopRoutines(mb);
                 }
             }
             foreach (var child in Enumerable.Range(0, go.transform.childCount).Select(go.transform.GetChild).ToArray())

@@ -126,6 +126,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { Host.StartCoroutine(this, routine); return new Coroutine(); }
         /// <summary>Stops only that very iterator; a new iterator of the same method stops nothing.</summary>
         public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(routine); }
+        public void StopAllCoroutines() { Host.StopRoutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -26,6 +26,28 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
+    public void ReturnToMenu_CountsTheRunOnlyWhenNoDeathCountedIt()
+    {
+        Play();
+        Run("touch coin", "touch Fire", "wait 1.1", "click _GameManager ReturnToMainMenu");
+        Assert.Equal(1, DataManager.data.GamesPlayed);
+        Assert.Equal(1701, DataManager.data.LifeTimeCoins);
+        Play();
+        Run("click _GameManager PauseGame", "click _GameManager ReturnToMainMenu");
+        Assert.Equal(2, DataManager.data.GamesPlayed);
+    }
+
+    [Fact]
+    public void EndOfRun_EndsEveryPowerUp_AndStopsItsTimer()
+    {
+        Play();
+        Run("touch Sunglasses", "touch Devil", "wait 1.1", "click _GameManager Restart", "touch coin");
+        Assert.Equal("1", TextOf("CoinsTextHud"));
+        Run("touch Shield", "wait 5", "click _GameManager PauseGame", "click _GameManager Restart", "touch Shield", "wait 6");
+        Assert.True(Pickups.shieldActive);
+    }
+
+    [Fact]
     public void SecondMagnet_DoesNotExtendTimer_ButCountsForObjective()
     {
         Objectives("Magnets", 2);
