@@ -369,8 +369,8 @@ public class _Player_PickUps : MonoBehaviour
     {
         powerUpText.text = s.ToString();
         powerUpText.gameObject.SetActive(true);
-        // Hides the text after 1 second. A second show within that second keeps the first Invoke,
-        // so the new text can disappear early.
+        // Hides the text 1 second after the latest show.
+        CancelInvoke("PowerUpTextClose");
         Invoke("PowerUpTextClose", 1f);
     }
 
@@ -384,9 +384,7 @@ public class _Player_PickUps : MonoBehaviour
 
         if (_ScoreManager.Instance._DistanceCovered >= 2000)
         {
-            // The int overload of Random.Range excludes its upper bound, so this yields only 1 to
-            // 3, and case 4 (magnet) is never chosen.
-            power = Random.Range(1, 4);
+            power = Random.Range(1, 5);
 
             switch (power)
             {

@@ -107,7 +107,7 @@ public class JobTests : SceneTest
         _ScoreManager.Instance._DistanceCovered = 2000;
         Run("click Player TapToGetPower");
         Assert.Equal("100", TextOf("CoinsTextHud"));
-        Assert.Equal(1, new[] { Fill(1), Fill(2), Fill(3) }.Count(f => f == 1));
+        Assert.Equal(1, new[] { Fill(0), Fill(1), Fill(2), Fill(3) }.Count(f => f == 1));
     }
 
     [Fact]

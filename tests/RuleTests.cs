@@ -59,6 +59,26 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
+    public void TapFrom2000m_CanGiveTheMagnet()
+    {
+        Play();
+        _ScoreManager.Instance._DistanceCovered = 2000;
+        for (int tap = 0; tap < 60 && !Pickups.Magnetpick; tap++) Run("click Player TapToGetPower");
+        Assert.True(Pickups.Magnetpick);
+    }
+
+    [Fact]
+    public void PowerUpText_HidesOneSecondAfterTheLatestShow()
+    {
+        Play();
+        Run("touch Shield", "wait 0.7", "touch Booster", "wait 0.4");
+        Assert.True(Active("powerUpText"));
+        Assert.Equal("Speed Booster", TextOf("powerUpText"));
+        Run("wait 0.7");
+        Assert.False(Active("powerUpText"));
+    }
+
+    [Fact]
     public void PowerUpBars_CloseUpTheGapOfAHiddenSlot()
     {
         Play();
