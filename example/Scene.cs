@@ -108,6 +108,7 @@ public static class Scene
         var movement = player.GetComponent<_PlayerMovement>();
         movement.forwardSpeed = 40;
         movement.jumpSpeed = 1000;
+        movement.gravity = 10000; // a jump lands after 0.2 s, when its Jump flag clears
 
         foreach (var go in named.Values.ToArray())
             foreach (var script in go.GetComponents<MonoBehaviour>())

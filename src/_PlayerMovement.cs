@@ -48,8 +48,8 @@ public class _PlayerMovement : MonoBehaviour
     void ForWordMovement()
     {
         // Tilt is halved and turned into world space, so sideways steering follows the player's
-        // facing.
-        moveDirection = new Vector3(Input.acceleration.x / 2, 0, 0);
+        // facing. The vertical speed of a jump and of gravity is kept from frame to frame.
+        moveDirection = new Vector3(Input.acceleration.x / 2, moveDirection.y, 0);
         moveDirection = transform.TransformDirection(moveDirection);
         Vector3 transPos = transform.position;
         transform.position = transPos;

@@ -347,12 +347,14 @@ public class _Player_PickUps : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends every power-up: the four flags are cleared, the magnet and booster visuals hidden and
-    /// the running timers stopped, so that an old timer cannot cut a new power-up short.
+    /// Ends every power-up: the four flags (and the game manager's magnet flag) are cleared, the
+    /// magnet and booster visuals hidden and the running timers stopped, so that an old timer
+    /// cannot cut a new power-up short.
     /// </summary>
     public void StopMegnet()
     {
         Magnetpick = false;
+        _GameManager.Instance.isMagnetPick = Magnetpick;
         shieldActive = boostUp = doubleCoins = false;
         magnetGameObject.SetActive(false);
         _BoosterPrefab.SetActive(false);

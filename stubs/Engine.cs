@@ -139,7 +139,12 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public void Move(Vector3 motion) { transform.position = transform.position + motion; }
+        /// <summary>Moves by motion; the scene's ground is the plane y = 0, which it does not pass.</summary>
+        public void Move(Vector3 motion)
+        {
+            var position = transform.position + motion;
+            transform.position = new Vector3(position.x, Math.Max(position.y, 0), position.z);
+        }
     }
 
     public class Rigidbody : Component { public bool useGravity = true; }

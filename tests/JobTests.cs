@@ -48,8 +48,10 @@ public class JobTests : SceneTest
         var animator = Get<Animator>("Player");
         Run("click Player Jump", "click Player Slide", "wait 0.15");
         Assert.True(animator.GetBool("Jump") && animator.GetBool("Slide"));
+        Assert.True(Obj("Player").transform.position.y > 0);
         Run("wait 0.1");
         Assert.False(animator.GetBool("Jump") || animator.GetBool("Slide"));
+        Assert.Equal(0, Obj("Player").transform.position.y);
     }
 
     [Fact]
