@@ -51,8 +51,6 @@ public class _PlayerMovement : MonoBehaviour
         // facing. The vertical speed of a jump and of gravity is kept from frame to frame.
         moveDirection = new Vector3(Input.acceleration.x / 2, moveDirection.y, 0);
         moveDirection = transform.TransformDirection(moveDirection);
-        Vector3 transPos = transform.position;
-        transform.position = transPos;
     }
 
     /// <summary>

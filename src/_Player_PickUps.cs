@@ -369,7 +369,7 @@ public class _Player_PickUps : MonoBehaviour
 
     void PowerUpTextShow(string s)
     {
-        powerUpText.text = s.ToString();
+        powerUpText.text = s;
         powerUpText.gameObject.SetActive(true);
         // Hides the text 1 second after the latest show.
         CancelInvoke("PowerUpTextClose");
