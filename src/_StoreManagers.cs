@@ -161,8 +161,8 @@ public class _StoreManagers : MonoBehaviour {
             if (MagnetBar.fillAmount == 1)
                 return;
             _Store.SetActive(true);
-            // The store panel is shown for half a second, then ShowPopUp hides it again.
-            Invoke("ShowPopUp", 0.5f);
+            // The store panel is shown for half a second, then HidePopUp hides it again.
+            Invoke("HidePopUp", 0.5f);
         }
     }
 
@@ -198,7 +198,7 @@ public class _StoreManagers : MonoBehaviour {
             if (ShieldBar.fillAmount == 1)
                 return;
             _Store.SetActive(true);
-            Invoke("ShowPopUp", 0.5f);
+            Invoke("HidePopUp", 0.5f);
         }
     }
 
@@ -234,7 +234,7 @@ public class _StoreManagers : MonoBehaviour {
             if (fireBar.fillAmount == 1)
                 return;
             _Store.SetActive(true);
-            Invoke("ShowPopUp", 0.5f);
+            Invoke("HidePopUp", 0.5f);
         }
     }
 
@@ -268,15 +268,15 @@ public class _StoreManagers : MonoBehaviour {
             if (DoubleCoinsBar.fillAmount == 1)
                 return;
             _Store.SetActive(true);
-            Invoke("ShowPopUp", 0.5f);
+            Invoke("HidePopUp", 0.5f);
         }
     }
 
     /// <summary>
-    /// Despite its name, this hides the store panel; it is called by name through Invoke, so
-    /// renaming breaks the call without a compile error.
+    /// Hides the store panel. It is called by name through Invoke, so a new name must go into
+    /// those strings too, or the call fails without a compile error.
     /// </summary>
-    void ShowPopUp()
+    void HidePopUp()
     {
         _Store.SetActive(false);
     }
