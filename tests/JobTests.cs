@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of JOBS.md, started as the example's commands start it.</summary>
+/// <summary>One test for each job of the game, started as the example's commands start it.</summary>
 public class JobTests : SceneTest
 {
     [Fact]
-    public void J01_OpenGame_ShowsMainMenuCoinsMenuMusicAndSession()
+    public void OpenGame_ShowsMainMenuCoinsMenuMusicAndSession()
     {
         Assert.True(Active("_MainMenu"));
         Assert.False(Active("_HudMenu"));
@@ -22,7 +22,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J02_PlayGame_StartsRoundAfterCountdown()
+    public void PlayGame_StartsRoundAfterCountdown()
     {
         Run("click _GameManager PlayGame");
         Assert.Equal(1, Time.timeScale);
@@ -40,7 +40,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J03_TiltJumpSlide_MovePlayerAndSetFlagsFor02Seconds()
+    public void TiltJumpSlide_MovePlayerAndSetFlagsFor02Seconds()
     {
         Play();
         Run("tilt 1", "wait 1");
@@ -55,7 +55,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J04_Pickups_PayCoinsCoconutsAndCountDiamonds()
+    public void Pickups_PayCoinsCoconutsAndCountDiamonds()
     {
         Play();
         Run("touch coin");
@@ -70,7 +70,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J05_PowerUps_FillDrainHideAndBoostThePath()
+    public void PowerUps_FillDrainHideAndBoostThePath()
     {
         Run("click _GameManager PlayGame", "wait 3.1", "touch Magnet", "touch Shield", "touch Booster");
         Assert.True(Pickups.Magnetpick && Pickups.shieldActive && Pickups.boostUp);
@@ -84,7 +84,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J06_Hazard_EndsRoundOneSecondLaterWithStatsSaved()
+    public void Hazard_EndsRoundOneSecondLaterWithStatsSaved()
     {
         Play();
         Run("touch coin", "touch Fire");
@@ -101,7 +101,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J07_TapToGetPower_PaysCoinsThenAPowerUpFrom2000m()
+    public void TapToGetPower_PaysCoinsThenAPowerUpFrom2000m()
     {
         Play();
         Run("click Player TapToGetPower");
@@ -113,7 +113,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J08_Distance_ScorePopupAndBestScore()
+    public void Distance_ScorePopupAndBestScore()
     {
         DataManager.data.FirstTimePlay = 1;
         Run("click _GameManager PlayGame", "wait 1");
@@ -133,7 +133,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J09_ClearedObjective_ShowsObjectivePanelAndMovesOn()
+    public void ClearedObjective_ShowsObjectivePanelAndMovesOn()
     {
         Play();
         for (int i = 0; i < 6; i++) Run("touch coconut");
@@ -148,7 +148,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J10_TutorialZones_ShowHintsAndZone5EndsIt()
+    public void TutorialZones_ShowHintsAndZone5EndsIt()
     {
         Play();
         var tutorial = Get<TutorialManager>("TutorialManager");
@@ -166,7 +166,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J11_PauseFreezes_ResumeGameCountsDown_ResumeGoesBack()
+    public void PauseFreezes_ResumeGameCountsDown_ResumeGoesBack()
     {
         Run("click _GameManager PlayGame", "wait 3.1", "click _GameManager PauseGame");
         Assert.Equal(0, PathMoved("wait 1"));
@@ -182,7 +182,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J12_Restart_LaysPathAnewAndCountsDown()
+    public void Restart_LaysPathAnewAndCountsDown()
     {
         Run("click _GameManager PlayGame", "wait 3.5");
         var coin = Obj("parts0").transform.GetChild(0).gameObject;
@@ -197,7 +197,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J13_ReturnToMainMenu_ResetsPathHidesPlayer()
+    public void ReturnToMainMenu_ResetsPathHidesPlayer()
     {
         Run("click _GameManager PlayGame", "wait 3.5", "click _GameManager PauseGame", "click _GameManager ReturnToMainMenu");
         Assert.Equal(50, Z("parts1"));
@@ -207,7 +207,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J14_Sound_TogglesMuteAndIcon()
+    public void Sound_TogglesMuteAndIcon()
     {
         Run("click _GameManager Sound");
         Assert.True(Get<AudioSource>("_audioSource").mute && Get<AudioSource>("BG_Source").mute);
@@ -218,7 +218,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J15_SettingsButtons_MoveOutAndBack()
+    public void SettingsButtons_MoveOutAndBack()
     {
         Run("click _GameManager SettingsButtonOnPress", "wait 0.5");
         Assert.Equal(200, Obj("allAnimators1").transform.position.x, 1);
@@ -229,7 +229,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J16_BackKey_ExitPanelFromMenu_UpgradeStoreFromStore()
+    public void BackKey_ExitPanelFromMenu_UpgradeStoreFromStore()
     {
         Run("key Escape", "wait 0.9");
         Assert.Contains("ad: interstitial 0", log.ToString());
@@ -242,7 +242,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J17_ExitMoreAppsLikeUs()
+    public void ExitMoreAppsLikeUs()
     {
         Run("click _GameManager MoreAppsButton", "click _GameManager LikeUsButton");
         Assert.Contains("OpenURL https://play.google.com/store/apps/dev?", log.ToString());
@@ -253,7 +253,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J18_Store_BuysUpgradeOrShowsPopup()
+    public void Store_BuysUpgradeOrShowsPopup()
     {
         Run("click _StoreManagers BuyMagnet");
         Assert.Equal(1200, DataManager.data.LifeTimeCoins);
@@ -270,7 +270,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J19_AllUpgrades_FillsEveryBarAndRemovesAds()
+    public void AllUpgrades_FillsEveryBarAndRemovesAds()
     {
         Run("click _StoreManagers AllUpgrades");
         Assert.All(new[] { "fireBar", "MagnetBar", "ShieldBar", "DoubleCoinsBar" }, bar => Assert.Equal(1, Get<Image>(bar).fillAmount));
@@ -281,7 +281,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J20_DailyBonus_OncePerDay()
+    public void DailyBonus_OncePerDay()
     {
         Assert.True(Active("BonusPanel"));
         Assert.Equal("Click to avail Bonus", TextOf("BonusButton0Text"));
@@ -297,7 +297,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J21_DataManager_KeepsProgressInPlayerPrefs()
+    public void DataManager_KeepsProgressInPlayerPrefs()
     {
         var data = _DataManager.Instance;
         data.LevelsUnlocked = 3;
@@ -317,7 +317,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J22_EventManager_OnePersistentInstance()
+    public void EventManager_OnePersistentInstance()
     {
         var instance = _EventManager.Instance;
         Assert.Same(Get<_EventManager>("_EventManager"), instance);
@@ -333,7 +333,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J23_Gizmos_RedSphereForComYellowCubeElsewhere()
+    public void Gizmos_RedSphereForComYellowCubeElsewhere()
     {
         Run("click _GameManager PlayGame", "gizmos");
         var lines = log.ToString().Split('\n').Where(l => l.StartsWith("gizmo")).ToArray();
@@ -343,7 +343,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J24_SoundEffects_PlayTheirClips()
+    public void SoundEffects_PlayTheirClips()
     {
         Run("click _SoundManager JumpSound", "click _SoundManager WaterFall", "click _SoundManager TickSound");
         Assert.Equal("_jumpSound", Get<AudioSource>("_audioSource").clip.name);
